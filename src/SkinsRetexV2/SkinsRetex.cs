@@ -199,7 +199,7 @@ namespace SkinsRetex
                     },
                     new CharacterModel.RendererInfo
                     {
-                        defaultMaterial = material,
+                        defaultMaterial = material2,
                         defaultShadowCastingMode = ShadowCastingMode.On,
                         ignoreOverlays = false,
                         renderer = renderers[3]
