@@ -106,33 +106,31 @@ public class SkinsTests
             ("CaptainBodyMesh6", "AFUCoat", false, Color.green, 0f));
     }
 
-    [Fact]
-    public void NavyBlackWithRedEmissionDressesCaptain()
+    // The two Navy Black skins differ only in their emission colour, on the gun and the head.
+    private static void AssertNavyBlack(int nth, Color emission)
     {
-        Start();
-        AssertSkin(SurvivorIndex.Captain, "Navy Black", 0, new[] { Color.red, Color.black, Color.white, Color.grey },
+        AssertSkin(SurvivorIndex.Captain, "Navy Black", nth, new[] { emission, Color.black, Color.white, Color.grey },
             ("CaptainBodyMesh0", "BNCap", false, Color.green, 0f),
             ("CaptainBodyMesh1", "BNHat", false, Color.green, 0f),
             ("CaptainBodyMesh2", "BNChest", false, Color.green, 0f),
             ("CaptainBodyMesh3", "BNCoat", false, Color.green, 0f),
-            ("CaptainBodyMesh4", "BNGun", true, Color.red, 1.1f),
-            ("CaptainBodyMesh5", "BNHead", true, Color.red, 1.1f),
+            ("CaptainBodyMesh4", "BNGun", true, emission, 1.1f),
+            ("CaptainBodyMesh5", "BNHead", true, emission, 1.1f),
             ("CaptainBodyMesh6", "BNUCoat", false, Color.green, 0f));
+    }
+
+    [Fact]
+    public void NavyBlackWithRedEmissionDressesCaptain()
+    {
+        Start();
+        AssertNavyBlack(0, Color.red);
     }
 
     [Fact]
     public void NavyBlackWithOrangeEmissionDressesCaptainAfterTheRedOne()
     {
         Start();
-        var orange = new Color(0.9f, 0.5f, 0.1f);
-        AssertSkin(SurvivorIndex.Captain, "Navy Black", 1, new[] { orange, Color.black, Color.white, Color.grey },
-            ("CaptainBodyMesh0", "BNCap", false, Color.green, 0f),
-            ("CaptainBodyMesh1", "BNHat", false, Color.green, 0f),
-            ("CaptainBodyMesh2", "BNChest", false, Color.green, 0f),
-            ("CaptainBodyMesh3", "BNCoat", false, Color.green, 0f),
-            ("CaptainBodyMesh4", "BNGun", true, orange, 1.1f),
-            ("CaptainBodyMesh5", "BNHead", true, orange, 1.1f),
-            ("CaptainBodyMesh6", "BNUCoat", false, Color.green, 0f));
+        AssertNavyBlack(1, new Color(0.9f, 0.5f, 0.1f));
     }
 
     [Fact]
