@@ -78,11 +78,11 @@ namespace SkinsRetex
         {
             SurvivorDef standardSurvivorDef = SurvivorCatalog.GetSurvivorDef(SurvivorIndex.Croco);
 
-            // Get the Death Hound GameObject, its renderers, ModelSkinController, and its root object
-            GameObject mageBody = standardSurvivorDef.bodyPrefab;
-            Renderer[] renderers = mageBody.GetComponentsInChildren<Renderer>(true);//All
-            ModelSkinController mageSkinController = mageBody.GetComponentInChildren<ModelSkinController>();
-            GameObject mageRoot = mageSkinController.gameObject;
+            // Get the Acrid GameObject, its renderers, ModelSkinController, and its root object
+            GameObject crocoBody = standardSurvivorDef.bodyPrefab;
+            Renderer[] renderers = crocoBody.GetComponentsInChildren<Renderer>(true);//All
+            ModelSkinController crocoSkinController = crocoBody.GetComponentInChildren<ModelSkinController>();
+            GameObject crocoRoot = crocoSkinController.gameObject;
 
             // Create a new default material and set its properties
             Material material = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/CharacterBodies/CrocoBody").GetComponentInChildren<CharacterModel>().baseRendererInfos[0].defaultMaterial);
@@ -100,8 +100,8 @@ namespace SkinsRetex
                 Icon = CreateSkinIcon(Color.red, Color.black, Color.black, Color.black),
                 Name = "Death Hound",
                 NameToken = "Death Hound",
-                RootObject = mageRoot,
-                BaseSkins = new SkinDef[] { mageSkinController.skins[0] },
+                RootObject = crocoRoot,
+                BaseSkins = new SkinDef[] { crocoSkinController.skins[0] },
                 UnlockableName = "",
                 GameObjectActivations = new SkinDef.GameObjectActivation[]
                 {
@@ -138,13 +138,13 @@ namespace SkinsRetex
                 }
             };
 
-            // Add the new skin to the Death Hound skins array
-            Array.Resize(ref mageSkinController.skins, mageSkinController.skins.Length + 1);
-            mageSkinController.skins[mageSkinController.skins.Length - 1] = CreateNewSkinDef(deathHound);
+            // Add the new skin to the Acrid skins array
+            Array.Resize(ref crocoSkinController.skins, crocoSkinController.skins.Length + 1);
+            crocoSkinController.skins[crocoSkinController.skins.Length - 1] = CreateNewSkinDef(deathHound);
 
             // Add code to apply the skin to the dependency body
             SkinDef[][] skinDefs = GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
-            skinDefs[BodyCatalog.FindBodyIndex(mageBody)] = mageSkinController.skins;
+            skinDefs[BodyCatalog.FindBodyIndex(crocoBody)] = crocoSkinController.skins;
             SetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins", skinDefs);
         }
 
@@ -152,11 +152,11 @@ namespace SkinsRetex
         {
             SurvivorDef standardSurvivorDef = SurvivorCatalog.GetSurvivorDef(SurvivorIndex.Croco);
 
-            // Get the Acridmon GameObject, its renderers, ModelSkinController, and its root object
-            GameObject mageBody = standardSurvivorDef.bodyPrefab;
-            Renderer[] renderers = mageBody.GetComponentsInChildren<Renderer>(true);//All
-            ModelSkinController mageSkinController = mageBody.GetComponentInChildren<ModelSkinController>();
-            GameObject mageRoot = mageSkinController.gameObject;
+            // Get the Acrid GameObject, its renderers, ModelSkinController, and its root object
+            GameObject crocoBody = standardSurvivorDef.bodyPrefab;
+            Renderer[] renderers = crocoBody.GetComponentsInChildren<Renderer>(true);//All
+            ModelSkinController crocoSkinController = crocoBody.GetComponentInChildren<ModelSkinController>();
+            GameObject crocoRoot = crocoSkinController.gameObject;
 
             // Create Acridmon custom material
             Material material = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/CharacterBodies/CrocoBody").GetComponentInChildren<CharacterModel>().baseRendererInfos[0].defaultMaterial);
@@ -181,8 +181,8 @@ namespace SkinsRetex
                 Icon = CreateSkinIcon(Color.green, Color.yellow, Color.red, Color.yellow),
                 Name = "Acridmon",
                 NameToken = "Acridmon",
-                RootObject = mageRoot,
-                BaseSkins = new SkinDef[] { mageSkinController.skins[0] },
+                RootObject = crocoRoot,
+                BaseSkins = new SkinDef[] { crocoSkinController.skins[0] },
                 UnlockableName = "",
                 GameObjectActivations = new SkinDef.GameObjectActivation[]
                 {
@@ -220,13 +220,13 @@ namespace SkinsRetex
                 }
             };
 
-            //Add the new skins to the Acridmon skins array
-            Array.Resize(ref mageSkinController.skins, mageSkinController.skins.Length + 1);
-            mageSkinController.skins[mageSkinController.skins.Length - 1] = CreateNewSkinDef(Acridmon);
+            //Add the new skins to the Acrid skins array
+            Array.Resize(ref crocoSkinController.skins, crocoSkinController.skins.Length + 1);
+            crocoSkinController.skins[crocoSkinController.skins.Length - 1] = CreateNewSkinDef(Acridmon);
 
             // Add code to apply the skin to the dependency body
             SkinDef[][] skinDefs = GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
-            skinDefs[BodyCatalog.FindBodyIndex(mageBody)] = mageSkinController.skins;
+            skinDefs[BodyCatalog.FindBodyIndex(crocoBody)] = crocoSkinController.skins;
             SetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins", skinDefs);
 
         }
@@ -709,7 +709,7 @@ namespace SkinsRetex
         {
             SurvivorDef standardSurvivorDef = SurvivorCatalog.GetSurvivorDef(SurvivorIndex.Commando);
 
-            // Get the DarkMando GameObject, its renderers, ModelSkinController, and its root object
+            // Get the Commando GameObject, its renderers, ModelSkinController, and its root object
             GameObject commandoBody = standardSurvivorDef.bodyPrefab;
             Renderer[] renderers = commandoBody.GetComponentsInChildren<Renderer>(true);//All
             ModelSkinController commandoSkinController = commandoBody.GetComponentInChildren<ModelSkinController>();
@@ -776,7 +776,7 @@ namespace SkinsRetex
                 }
             };
 
-            // Add the new skin to the DarkMando skins array
+            // Add the new skin to the Commando skins array
             Array.Resize(ref commandoSkinController.skins, commandoSkinController.skins.Length + 1);
             commandoSkinController.skins[commandoSkinController.skins.Length - 1] = CreateNewSkinDef(DarkMando);
 
