@@ -176,7 +176,7 @@ namespace SkinsRetex
             material2.SetFloat("_NormalStrength", 1);
 
             //Create the skin
-            var Acridmon = new SkinDefInfo
+            var acridmon = new SkinDefInfo
             {
                 Icon = CreateSkinIcon(Color.green, Color.yellow, Color.red, Color.yellow),
                 Name = "Acridmon",
@@ -222,7 +222,7 @@ namespace SkinsRetex
 
             //Add the new skins to the Acrid skins array
             Array.Resize(ref crocoSkinController.skins, crocoSkinController.skins.Length + 1);
-            crocoSkinController.skins[crocoSkinController.skins.Length - 1] = CreateNewSkinDef(Acridmon);
+            crocoSkinController.skins[crocoSkinController.skins.Length - 1] = CreateNewSkinDef(acridmon);
 
             // Add code to apply the skin to the dependency body
             SkinDef[][] skinDefs = GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
@@ -300,7 +300,7 @@ namespace SkinsRetex
             material7.SetFloat("_NormalStrength", 1);
 
             //Create the skin
-            var AirForce = new SkinDefInfo
+            var airForce = new SkinDefInfo
             {
                 Icon = CreateSkinIcon(Color.cyan, Color.yellow, Color.black, Color.grey),
                 Name = "Air Force",
@@ -381,7 +381,7 @@ namespace SkinsRetex
 
             // Add the new skin to the Captain skins array
             Array.Resize(ref captainSkinController.skins, captainSkinController.skins.Length + 1);
-            captainSkinController.skins[captainSkinController.skins.Length - 1] = CreateNewSkinDef(AirForce);
+            captainSkinController.skins[captainSkinController.skins.Length - 1] = CreateNewSkinDef(airForce);
 
             // Add code to apply the skin to the dependency body
             SkinDef[][] skinDefs = GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
@@ -458,7 +458,7 @@ namespace SkinsRetex
             material7.SetFloat("_NormalStrength", 1);
 
             //Create the skin
-            var BlackNavy = new SkinDefInfo
+            var blackNavy = new SkinDefInfo
             {
                 Icon = CreateSkinIcon(Color.red, Color.black, Color.white, Color.grey),
                 Name = "Navy Black",
@@ -539,7 +539,7 @@ namespace SkinsRetex
 
             // Add the new skin to the Captain skins array
             Array.Resize(ref captainSkinController.skins, captainSkinController.skins.Length + 1);
-            captainSkinController.skins[captainSkinController.skins.Length - 1] = CreateNewSkinDef(BlackNavy);
+            captainSkinController.skins[captainSkinController.skins.Length - 1] = CreateNewSkinDef(blackNavy);
 
             // Add code to apply the skin to the dependency body
             SkinDef[][] skinDefs = GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
@@ -616,7 +616,7 @@ namespace SkinsRetex
             material7.SetFloat("_NormalStrength", 1);
 
             //Create the skin
-            var BlackNavy = new SkinDefInfo
+            var blackNavyOrange = new SkinDefInfo
             {
                 Icon = CreateSkinIcon(new Color(0.9f, 0.5f, 0.1f), Color.black, Color.white, Color.grey),
                 Name = "Navy Black",
@@ -697,7 +697,7 @@ namespace SkinsRetex
 
             // Add the new skin to the Captain skins array
             Array.Resize(ref captainSkinController.skins, captainSkinController.skins.Length + 1);
-            captainSkinController.skins[captainSkinController.skins.Length - 1] = CreateNewSkinDef(BlackNavy);
+            captainSkinController.skins[captainSkinController.skins.Length - 1] = CreateNewSkinDef(blackNavyOrange);
 
             // Add code to apply the skin to the dependency body
             SkinDef[][] skinDefs = GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
@@ -725,7 +725,7 @@ namespace SkinsRetex
             material.SetFloat("_NormalStrength", 1);
 
             //Create the skin
-            var DarkMando = new SkinDefInfo
+            var darkMando = new SkinDefInfo
             {
                 Icon = CreateSkinIcon(Color.red, Color.black, Color.black, Color.grey),
                 Name = "DarkMando",
@@ -778,7 +778,7 @@ namespace SkinsRetex
 
             // Add the new skin to the Commando skins array
             Array.Resize(ref commandoSkinController.skins, commandoSkinController.skins.Length + 1);
-            commandoSkinController.skins[commandoSkinController.skins.Length - 1] = CreateNewSkinDef(DarkMando);
+            commandoSkinController.skins[commandoSkinController.skins.Length - 1] = CreateNewSkinDef(darkMando);
 
             // Add code to apply the skin to the dependency body
             SkinDef[][] skinDefs = GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
@@ -813,7 +813,7 @@ namespace SkinsRetex
             material2.SetFloat("_NormalStrength", 1);
 
             //Create the skin
-            var BoBaFett = new SkinDefInfo
+            var bobaFett = new SkinDefInfo
             {
                 Icon = CreateSkinIcon(Color.green, Color.yellow, Color.red, Color.white),
                 Name = "Boba Fett",
@@ -858,7 +858,7 @@ namespace SkinsRetex
 
             // Add the new skin to the Huntress skins array
             Array.Resize(ref huntressSkinController.skins, huntressSkinController.skins.Length + 1);
-            huntressSkinController.skins[huntressSkinController.skins.Length - 1] = CreateNewSkinDef(BoBaFett);
+            huntressSkinController.skins[huntressSkinController.skins.Length - 1] = CreateNewSkinDef(bobaFett);
 
             // Add code to apply the skin to the dependency body
             SkinDef[][] skinDefs = GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
@@ -902,7 +902,7 @@ namespace SkinsRetex
             material3.SetFloat("_NormalStrength", 1);
 
             //Create the skin
-            var Darkshroud = new SkinDefInfo
+            var darkShroud = new SkinDefInfo
             {
                 Icon = CreateSkinIcon(Color.red, Color.black, Color.grey, Color.black),
                 Name = "Dark Shroud",
@@ -961,7 +961,7 @@ namespace SkinsRetex
 
             // Add the new skin to the Huntress skins array
             Array.Resize(ref huntressSkinController.skins, huntressSkinController.skins.Length + 1);
-            huntressSkinController.skins[huntressSkinController.skins.Length - 1] = CreateNewSkinDef(Darkshroud);
+            huntressSkinController.skins[huntressSkinController.skins.Length - 1] = CreateNewSkinDef(darkShroud);
 
             // Add code to apply the skin to the dependency body
             SkinDef[][] skinDefs = GetFieldValue<SkinDef[][]>(typeof(BodyCatalog), "skins");
